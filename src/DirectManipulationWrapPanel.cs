@@ -114,12 +114,6 @@ namespace hpUIFramework
                         {
                             TargetOffset = minOffset;
                         }
-                        else if (TargetOffset == 0d)
-                        {
-                            // Horizontal only: a fling that snaps to exactly 0 is moved one row
-                            // further in, so it does not rest at the start.
-                            TargetOffset = -_h;
-                        }
                     }
                     else
                     {
