@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using hpUIFramework;
 using Xunit;
 
 namespace hpUIFramework.Tests
