@@ -200,7 +200,7 @@ namespace hpUIFramework
                 {
                     isSelectedToShow = true;
 
-                    if (PickerType == PickerTypes.BeginningDate)
+                    if (PickerType == PickerTypes.BeginningDate || date.CompareTo(_currentEndDate) == 0)
                     {
                         indexOfSelected = i;
                     }

@@ -251,8 +251,8 @@ namespace hpUIFramework
         }
 
         /// <summary>
-        /// Children outside the visible band, judged by their last stored location, are not
-        /// measured, which keeps long lists cheap.
+        /// Children outside the visible band, judged by their last stored location moved by
+        /// LocationOffset, are not measured, which keeps long lists cheap.
         /// </summary>
         protected override Size MeasureOverride(Size availableSize)
         {
@@ -268,10 +268,10 @@ namespace hpUIFramework
                     switch (Orientation)
                     {
                         case Orientation.Horizontal:
-                            visible = point.Y + _h > 0d && point.Y < availableSize.Height;
+                            visible = point.Y + LocationOffset + _h > 0d && point.Y + LocationOffset < availableSize.Height;
                             break;
                         case Orientation.Vertical:
-                            visible = point.X + _w > 0d && point.X < availableSize.Width;
+                            visible = point.X + LocationOffset + _w > 0d && point.X + LocationOffset < availableSize.Width;
                             break;
                     }
                     if (!visible) continue;
@@ -506,12 +506,13 @@ namespace hpUIFramework
 
         /// <summary>
         /// Adjusts TargetOffset so the selected item's row (or column) comes into view, then starts
-        /// the frame handler to ease toward it.
+        /// the frame handler to ease toward it. Before the first arrange there are no columns or
+        /// rows yet, and nothing is done.
         /// </summary>
         private static void OnSelectedIndexChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             DirectManipulationWrapPanel panel = d as DirectManipulationWrapPanel;
-            if (panel.InternalChildren.Count > 0 && panel.SelectedIndex > -1)
+            if (panel.InternalChildren.Count > 0 && panel.SelectedIndex > -1 && panel._numColumns > 0 && panel._numRows > 0)
             {
                 FrameworkElement item = panel.InternalChildren[panel.SelectedIndex] as FrameworkElement;
                 switch (panel.Orientation)
@@ -589,10 +590,10 @@ namespace hpUIFramework
             switch (Orientation)
             {
                 case Orientation.Horizontal:
-                    LocationOffset = SelectedIndex / _numColumns * first.ActualHeight + first.ActualHeight - Math.Abs(TargetOffset) - ((FrameworkElement)this.Parent).ActualWidth;
+                    LocationOffset = Math.Min(0d, this.ActualHeight - _numRows * _h);
                     break;
                 case Orientation.Vertical:
-                    LocationOffset = SelectedIndex / _numRows * first.ActualWidth + first.ActualWidth - Math.Abs(TargetOffset) - ((FrameworkElement)this.Parent).ActualHeight;
+                    LocationOffset = Math.Min(0d, this.ActualWidth - _numColumns * _w);
                     break;
             }
         }

@@ -26,6 +26,8 @@ namespace hpUIFramework
                 // Values that are not doubles yield 0, meaning no fill.
                 return 0d;
             }
+            // An empty range has no fraction and yields 0, meaning no fill.
+            if (maxv == minv) return 0d;
             return (val - minv) / (maxv - minv);
         }
 
