@@ -59,7 +59,7 @@ namespace hpUIFramework
                     break;
             }
 
-            return month + ((DateTime) value).Year.ToString();
+            return month + date.Year.ToString();
         }
 
         public object ConvertBack(object value, Type typeTarget, object parameter, CultureInfo culture)

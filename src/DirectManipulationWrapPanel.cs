@@ -316,11 +316,11 @@ namespace hpUIFramework
                         // the width, and rows are rounded up. Example: 7 items with 3 columns make
                         // 3 rows.
                         _numColumns = (int)(finalSize.Width / _w);
-                        _numRows = (int)Math.Ceiling((double)InternalChildren.Count / (double)_numColumns);
+                        _numRows = (int)Math.Ceiling((double)InternalChildren.Count / _numColumns);
                         break;
                     case Orientation.Vertical:
                         _numRows = (int)(finalSize.Height / _h);
-                        _numColumns = (int)Math.Ceiling((double)InternalChildren.Count / (double)_numRows);
+                        _numColumns = (int)Math.Ceiling((double)InternalChildren.Count / _numRows);
                         break;
                 }
 

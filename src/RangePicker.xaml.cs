@@ -80,7 +80,7 @@ namespace hpUIFramework
         {
             var picker = d as RangePicker;
 
-            if (picker.BeginDate == new DateTime(1, 1, 1))
+            if (picker.BeginDate == DateTime.MinValue)
             {
                 picker.BeginDate = DateTime.Today;
             }
@@ -96,7 +96,7 @@ namespace hpUIFramework
         {
             var picker = d as RangePicker;
 
-            if (picker.EndDate == new DateTime(1, 1, 1))
+            if (picker.EndDate == DateTime.MinValue)
             {
                 picker.EndDate = DateTime.Today;
             }
