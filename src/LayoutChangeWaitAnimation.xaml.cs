@@ -87,7 +87,7 @@ namespace hpUIFramework
         private Int32 _currentImage = 1;
         private Boolean _firstPassMade = true;
         private Boolean _countingUp;
-        private readonly EventHandler CompositionTarget_RenderingHandler;
+        private readonly EventHandler _renderingHandler;
         private Uri _backingImageUri;
         private Uri _currentImageUri;
         private const Int32 TOTAL_IMAGES = 215;
@@ -102,7 +102,7 @@ namespace hpUIFramework
 
             
             // Stored so the delegate added in Loaded is the same one removed in Unloaded.
-            CompositionTarget_RenderingHandler = new EventHandler(CompositionTarget_Rendering);
+            _renderingHandler = new EventHandler(CompositionTarget_Rendering);
 
             this.InitializeComponent();
             this.BackingImageUri = new Uri("/hpUIFramework;Component/Resources/Images/LoadWait/_BG.png", UriKind.RelativeOrAbsolute);
@@ -138,11 +138,11 @@ namespace hpUIFramework
             _countingUp = true;
             // CompositionTarget.Rendering is static, so it keeps this control alive until the
             // Unloaded handler removes it.
-            System.Windows.Media.CompositionTarget.Rendering += CompositionTarget_RenderingHandler;
+            CompositionTarget.Rendering += _renderingHandler;
         }
 
         private void LayoutChangeWaitAnimation_Unloaded(object sender, RoutedEventArgs e) {
-            System.Windows.Media.CompositionTarget.Rendering -= CompositionTarget_RenderingHandler;
+            CompositionTarget.Rendering -= _renderingHandler;
         }
 
         /// <summary>
