@@ -174,12 +174,10 @@ namespace hpUIFramework
                 }
 
                 if (_countingUp) {
-                    _currentImage++;
-                    _currentImage++;
+                    _currentImage += 2;
                 }
                 else {
-                    _currentImage--;
-                    _currentImage--;
+                    _currentImage -= 2;
                 }
 
                 // Set once the index passes 25, so the turn back up at 25 applies only after the
